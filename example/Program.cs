@@ -33,7 +33,7 @@ PlayerPrefs.SetInt("SelectedBus", 3);
 PlayerPrefs.SetInt("music", 1);
 PlayerPrefs.SetInt("level_lock_unlock", 2);
 var level = Scenes.Level();
-var bus = GameObject.FindWithTag("Bus").transform;
+var bus = GameObject.FindWithTag("Bus");
 var player = GameObject.Find("Player").GetComponent<Collider>();
 var door = GameObject.FindWithTag("Door").GetComponent<Animator>();
 var first = GameObject.Find("Passenger_1").transform;
@@ -42,7 +42,7 @@ var levelAds = GameObject.Find("AdMob").GetComponent<GoogleMobileAdsDemoScript>(
 var watched = new (string, Func<object>)[]
 {
     ("clock", () => level.time_Text.text),
-    ("skin", () => bus.gameObject.GetComponent<MeshRenderer>().materials[0].mainTexture?.name),
+    ("skin", () => bus.GetComponent<MeshRenderer>().materials[0].mainTexture?.name),
     ("levels on", () => string.Join(" ", level.levels.Select(l => l.activeSelf))),
     ("gameplay music", () => level.gamePlay_Sound.isPlaying),
     ("collision sound", () => GameObject.Find("collision_Sound").GetComponent<AudioSource>().isPlaying),
@@ -65,6 +65,7 @@ GameObject staying = null;
 
 Console.WriteLine("Level 1, bus 3, music on, level 2 unlocked:");
 Scenes.Run(Scenes.frameTime);
+Show();
 Say("the bus hits a barrier");
 player.gameObject.SendMessage("OnTriggerEnter", GameObject.FindWithTag("colide").GetComponent<Collider>());
 Play(Scenes.frameTime);
@@ -72,8 +73,7 @@ for (int i = 0; i < 2; i++)
 {
     var stop = level.level_Stops[i];
     Say($"the bus enters stop {i + 1}");
-    bus.position = stop.transform.position + new Vector3(-3, 0, 0);
-    stop.SendMessage("OnTriggerEnter", player);
+    Scenes.Arrive(stop);
     staying = stop;
     Play(10, () => level.Door_button.activeSelf);
     Say("Door tapped");

@@ -20,6 +20,15 @@ public static class Scenes
         }
     }
 
+    // Drives the bus alongside the stop and sends the message of its entering; gives the bus's collider.
+    public static Collider Arrive(GameObject stop)
+    {
+        var player = GameObject.Find("Player").GetComponent<Collider>();
+        GameObject.FindWithTag("Bus").transform.position = stop.transform.position + new Vector3(-3, 0, 0);
+        stop.SendMessage("OnTriggerEnter", player);
+        return player;
+    }
+
     public static BusSelection Garage()
     {
         PlayerLoop.Clear();
@@ -28,7 +37,7 @@ public static class Scenes
         garage.Bus_Price = Add<Text>("Bus_Price");
         garage.Buy_Button = new GameObject("Buy_Button");
         garage.Select_Button = new GameObject("Select_Button");
-        garage.Selected_Button = new GameObject("Selected_Button");
+        garage.Selected_Button = Inactive("Selected_Button");
         garage.iscamera = Add<Camera>("Main Camera");
         garage.camera_Position1 = Point("camera_Position1", null, 0, 2, -6);
         garage.camera_Position2 = Point("camera_Position2", null, 10, 2, -6);
