@@ -9,8 +9,8 @@ namespace UnityEngine
     {
         internal static List<Coroutine> coroutines = new List<Coroutine>();
 
-        static List<MonoBehaviour> Behaviours() =>
-            GameObject.all.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+        static List<T> Components<T>() where T : Component =>
+            GameObject.all.ToList().SelectMany(g => g.components.OfType<T>()).ToList();
 
         // Runs one frame: all pending Awake and Start calls, then Update, then the agents move, then
         // the coroutines resume.
@@ -20,7 +20,7 @@ namespace UnityEngine
             Time.timeAsDouble += Time.deltaTime;
             Time.frameCount++;
             List<MonoBehaviour> pending;
-            while ((pending = Behaviours().Where(b => !b.started && b.isActiveAndEnabled).ToList()).Count > 0)
+            while ((pending = Components<MonoBehaviour>().Where(b => !b.started && b.isActiveAndEnabled).ToList()).Count > 0)
             {
                 foreach (var b in pending.Where(b => !b.started && b.isActiveAndEnabled))
                 {
@@ -29,8 +29,8 @@ namespace UnityEngine
                     b.Call("Start");
                 }
             }
-            foreach (var b in Behaviours().Where(b => b.started && b.isActiveAndEnabled)) b.Call("Update");
-            foreach (var agent in GameObject.all.ToList().SelectMany(g => g.components.OfType<NavMeshAgent>()).Where(a => a.isActiveAndEnabled))
+            foreach (var b in Components<MonoBehaviour>().Where(b => b.started && b.isActiveAndEnabled)) b.Call("Update");
+            foreach (var agent in Components<NavMeshAgent>().Where(a => a.isActiveAndEnabled))
                 agent.Move(Time.deltaTime);
             foreach (var c in coroutines.ToList())
             {
