@@ -26,14 +26,16 @@ public class BusStop : MonoBehaviour {
 
     //Player monitoring of collider on bus 
     void OnTriggerStay(Collider other) {
+        float previous_Value = pointSlider.value;
         // The slider fills by real seconds while the bus stays inside the trigger, so about four
         // seconds of standing still marks the stop as reached.
         if (other.gameObject.tag == "Player" && !is_reached && pointSlider.value < 4f) {
             pointSlider.value += Time.deltaTime;
         }
         // Exact equality works because the slider clamps to its maximum, assumed to be 4, so the
-        // last increment lands on 4 rather than past it.
-        if (pointSlider.value == 4f) {
+        // last increment lands on 4 rather than past it. Only the increment that fills it sets
+        // is_reached, so a seated passenger's clearing of it lasts while the bus stays.
+        if (pointSlider.value == 4f && previous_Value < 4f) {
             is_reached = true;
         }
     }

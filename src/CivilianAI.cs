@@ -22,6 +22,7 @@ public class CivilianAI : MonoBehaviour {
     private float distance_SeatNumber;
     public static bool sounds;
     public SoundControler soundcontroler;
+    private bool is_waiting;
 
     void Start()
     {
@@ -62,8 +63,8 @@ public class CivilianAI : MonoBehaviour {
             transform.LookAt(busDoorPoint.transform.position);
             agent.SetDestination(busDoorPoint.transform.position);
             anim.Play("Walk");
-            // This runs every frame while the condition holds, so a new wait coroutine starts each
-            // frame and several can overlap.
+            // This runs every frame while the condition holds; waitFunction starts a wait only when
+            // none is running.
             waitFunction();
         }
         //When the civilian reaches the door point 
@@ -100,11 +101,11 @@ public class CivilianAI : MonoBehaviour {
             anim.Play("Sitting05");
             sounds = false;
             soundcontroler.enabled = false;
-            yield return new WaitForSeconds(1.2f);
             // Disabling this script and the agent stops Update from sending the seated passenger
             // toward the door again.
             gameObject.GetComponent<CivilianAI>().enabled = false;
             gameObject.GetComponent<NavMeshAgent>().enabled = false;
+            yield return new WaitForSeconds(1.2f);
             yield return new WaitForSeconds(2.5f);
             //Close and open door animations
             if (GameManager.Door_index == 0)
@@ -118,10 +119,14 @@ public class CivilianAI : MonoBehaviour {
             is_Sitting = true;
             BusStop.is_reached = false;
         }
-
+        is_waiting = false;
     }
     public void waitFunction()
     {
-        StartCoroutine(wait());
+        if (!is_waiting)
+        {
+            is_waiting = true;
+            StartCoroutine(wait());
+        }
     }
 }

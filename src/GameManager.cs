@@ -233,14 +233,15 @@ public class GameManager : MonoBehaviour {
         //Pause Button
         if (name == "Pause")
         {
-            // Pausing sets is_Time, which stops the level clock, but Time.timeScale stays 1, so
-            // physics and coroutines keep running.
+            // Pausing sets is_Time, which stops the level clock, and Time.timeScale 0 stops physics
+            // and coroutines until Resume.
             if (Advertisement.IsReady())
             {
                 Advertisement.Show();
             }
 
             is_Time = true;
+            Time.timeScale = 0;
             Pause_Panel.SetActive(true);
             hud.SetActive(false);
             Debug.Log("timeeeeeeeeeeeeee" + is_Time);
@@ -251,6 +252,7 @@ public class GameManager : MonoBehaviour {
             is_Next = false;
 
             SceneManager.LoadScene(0);
+            Time.timeScale = 1;
 
         }
         //Resume Function
@@ -261,6 +263,7 @@ public class GameManager : MonoBehaviour {
             canves.SetActive(true);
             Pause_Panel.SetActive(false);
             is_Time = false;
+            Time.timeScale = 1;
         }
         //Retry Function
         else if (name == "Retry")

@@ -16,6 +16,7 @@ public class GameTests
         PlayerPrefs.DeleteAll();
         SceneManager.requestedScene = null;
         Advertisement.isInitialized = false;
+        Time.timeScale = 1;
     }
 
     static void Frame() => Scenes.Run(Scenes.frameTime);
@@ -249,15 +250,19 @@ public class GameTests
         Assert.True(level.Pause_Panel.activeSelf);
         Assert.False(level.hud.activeSelf);
         float pausedAt = level.game_Time;
+        double pausedTime = Time.timeAsDouble;
         Scenes.Run(0.5f);
         Assert.Equal(pausedAt, level.game_Time);
+        Assert.Equal(pausedTime, Time.timeAsDouble);
         level.Panels_Button_Click_Function("Resume");
         Assert.False(level.Pause_Panel.activeSelf);
         Assert.True(level.hud.activeSelf);
         Scenes.Run(0.5f);
         Assert.True(level.game_Time > pausedAt);
+        level.Panels_Button_Click_Function("Pause");
         level.Panels_Button_Click_Function("Home");
         Assert.Equal("0", SceneManager.requestedScene);
+        Assert.Equal(1, Time.timeScale);
         Application.loadedLevel = 3;
         level.Panels_Button_Click_Function("Retry");
         Assert.Equal("3", SceneManager.requestedScene);
@@ -351,6 +356,12 @@ public class GameTests
         Assert.False(civilian.enabled || civilian.agent.enabled);
         Assert.False(civilian.gameObject.GetComponent<AudioSource>().isPlaying);
         Assert.True(door.GetBool("CloseDoor"));
+        // Staying on hides the door button, and no wait is left to clear the next stop's is_reached.
+        Stay(stop, player, 1f);
+        Assert.False(level.Door_button.activeSelf);
+        BusStop.is_reached = true;
+        Scenes.Run(7f);
+        Assert.True(BusStop.is_reached);
     }
 
     [Fact]
